@@ -1,0 +1,28 @@
+using GroundSchool.Core.Contracts.Services;
+using GroundSchool.Core.Services;
+using GroundSchool.Test.Stubs;
+using NUnit.Framework;
+using System.Threading.Tasks;
+
+namespace GroundSchool.Test.Services
+{
+    [TestFixture]
+    public class SettingCloudServiceTest
+    {
+        ISettingCloudService settingCloudService;
+
+        [OneTimeSetUp]
+        public void SetUp()
+        {
+            settingCloudService = new SettingCloudService(new ApiCloudServiceStub(), new ReachabilityStub());
+        }
+
+        [Test]
+        public async Task SettingCloud_SendUserData_RetursOk()
+        {
+            bool res = (await settingCloudService.SendSettingsAsync()).IsSuccess;
+
+            Assert.That(res, Is.True);
+        }
+    }
+}

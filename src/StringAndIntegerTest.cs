@@ -1,0 +1,9 @@
+using NUnit.Framework;
+
+namespace GroundSchool.Test
+{
+    [TestFixture]
+    internal class StringAndIntegerTest
+    {
+    }
+}
