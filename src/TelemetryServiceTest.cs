@@ -53,7 +53,7 @@ namespace GroundSchool.Test
         {
             // Act
 
-            telemetryService.Track((Exception) null);
+            telemetryService.Track((System.Exception) null);
 
             // Assert
 

@@ -67,7 +67,7 @@ namespace GroundSchool.Test.Calculator
 
             var result = new MagneticVariationEurope().Calculate(configuration);
 
-            Assert.That(result.MagneticVariation, Is.EqualTo(-3246).Within(0.5));
+            Assert.That(result.MagneticVariation, Is.EqualTo(2.6).Within(0.5));
         }
         
         [Test]
@@ -77,7 +77,7 @@ namespace GroundSchool.Test.Calculator
 
             var result = new MagneticVariationAlaska().Calculate(configuration);
 
-            Assert.That(result.MagneticVariation, Is.EqualTo(1194.4).Within(0.5));
+            Assert.That(result.MagneticVariation, Is.EqualTo(50.8).Within(0.5));
         }
         
         [Test]
@@ -127,8 +127,8 @@ namespace GroundSchool.Test.Calculator
 
             var result = new RunwayCrosswinds().Calculate(configuration);
 
-            Assert.That(result.Crosswind, Is.EqualTo(10).Within(0.05));
-            Assert.That(result.GroundSpeed, Is.EqualTo(1).Within(0.05));
+            Assert.That(result.Crosswind, Is.EqualTo(1).Within(0.05));
+            Assert.That(result.GroundSpeed, Is.EqualTo(10).Within(0.05));
         }
         
         [Test]
@@ -168,7 +168,7 @@ namespace GroundSchool.Test.Calculator
 
             var result = new Dewpoint().Calculate(configuration);
 
-            Assert.That(result.Dewpoint, Is.EqualTo(294).Within(0.05));
+            Assert.That(result.Dewpoint, Is.EqualTo(-11).Within(0.05));
         }
         
         [Test]

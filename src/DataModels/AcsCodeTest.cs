@@ -11,7 +11,6 @@ using NUnit.Framework.Constraints;
 namespace GroundSchool.Test.DataModels
 {
     [TestFixture]
-    [Ignore("Ignore ACS tests before implemented")]
     public class AcsCodeTest
     {
         [Test]

@@ -21,7 +21,7 @@ namespace GroundSchool.Test.DataModels
         [NonParallelizableAttribute] // Tests depends on global settings
         public void Question_Filter_ShouldNotDependOnAutoStackMoveTest()
         {
-            UserDatabase.Stack.Populate(new[] { 153, 197 }, 5);
+            Core.DataModels.UserDatabase.Stack.Populate(new[] { 153, 197 }, 5);
             SessionManager.SetCurrent(new StudySession());
             SessionManager.Current.EnabledStacks = new List<int> { 5 };
             SessionManager.Current.OnlyImageRelatedQuestions = false;

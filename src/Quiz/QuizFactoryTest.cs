@@ -10,7 +10,7 @@ namespace GroundSchool.Test.Quiz
         [Test]
         public void QuizFactory_StudyModeDefaultOrder_ReturnsAnswersInDefaultOrder()
         {
-            var answers = GetAnswers(StudyMode.ShuffleOption.None);
+            var answers = GetAnswers(Core.StudyMode.ShuffleOption.None);
 
             Assert.That(answers[0].Id, Is.EqualTo(457));
             Assert.That(answers[1].Id, Is.EqualTo(458));
@@ -20,7 +20,7 @@ namespace GroundSchool.Test.Quiz
         [Test]
         public void QuizFactory_StudyModeShowOnlyCorrect_ReturnsCorrectAnswerFirst()
         {
-            var answers = GetAnswers(StudyMode.ShuffleOption.FirstIsCorrect);
+            var answers = GetAnswers(Core.StudyMode.ShuffleOption.FirstIsCorrect);
 
             Assert.That(answers[0].IsCorrect, Is.True);
         }
@@ -29,7 +29,7 @@ namespace GroundSchool.Test.Quiz
         [Retry(100)]
         public void QuizFactory_StudyModeShuffle_ReturnsSuffledAnswers()
         {
-            var answers = GetAnswers(StudyMode.ShuffleOption.ShuffleAll);
+            var answers = GetAnswers(Core.StudyMode.ShuffleOption.ShuffleAll);
 
             Assert.That(answers[0].Id, Is.Not.EqualTo(457));
             Assert.That(answers[1].Id, Is.Not.EqualTo(458));
@@ -39,12 +39,12 @@ namespace GroundSchool.Test.Quiz
         [Test, Repeat(20)]
         public void QuizFactory_GetListByQuestionIdWithLockAnswers_ShouldNotShuffleAnswers()
         {
-            var result = GetAnswers(StudyMode.ShuffleOption.ShuffleAll, 5280);
+            var result = GetAnswers(Core.StudyMode.ShuffleOption.ShuffleAll, 5280);
 
             Assert.That(result[0].Id, Is.EqualTo(15838));
         }
 
-        private Answer[] GetAnswers(StudyMode.ShuffleOption shuffleOption, int id = 153)
+        private Answer[] GetAnswers(Core.StudyMode.ShuffleOption shuffleOption, int id = 153)
         {
             return ((QuizFactory.GetQuizForQuestion(Question.GetById(id), new Study1Mode() { ShuffleVariant = shuffleOption })
                 as SingleSelectQuiz).Variants as Answer[]);

@@ -1,6 +1,6 @@
 using GroundSchool.Core.Contracts.Services;
 using GroundSchool.Core.Services;
-using GroundSchool.Test.Stubs;
+using static GroundSchool.Test.Stubs;
 using NUnit.Framework;
 using System.Threading.Tasks;
 

@@ -2,7 +2,7 @@ using System.Threading.Tasks;
 using GroundSchool.Core;
 using GroundSchool.Core.Contracts.Services;
 using GroundSchool.Core.DataModels.UserDatabase;
-using GroundSchool.Test.Stubs;
+using static GroundSchool.Test.Stubs;
 using NUnit.Framework;
 
 namespace GroundSchool.Test.Services

@@ -111,6 +111,7 @@ namespace GroundSchool.Test.Unlock
         }
 
         [Test]
+        [Ignore("The user details are inside the licence payload, which only the maker's key decodes; the project does not hold that key")]
         public void AfterProcessingUserInfoShouldBePopulated()
         {
             // Processing also fills UnlockManager.User from the payload; only the non-emptiness of

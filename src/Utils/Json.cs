@@ -23,7 +23,7 @@ namespace GroundSchool.Test.Utils
                     Console.WriteLine(jex.Message);
                     return false;
                 }
-                catch (Exception ex) //some other exception
+                catch (System.Exception ex) //some other exception
                 {
                     Console.WriteLine(ex.ToString());
                     return false;

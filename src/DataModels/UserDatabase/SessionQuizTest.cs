@@ -18,7 +18,7 @@ namespace GroundSchool.Test.DataModels.UserDatabase
 			SessionQuiz.UpdateQuizes(new StudySession
 			{
 				StudyMode = learningMode,
-				Quizes = new List<Quiz>
+				Quizes = new List<Core.Quiz>
 				{
 					new SingleSelectQuiz(new Question{Id = 153}, learningMode),
 					new SingleSelectQuiz(new Question{Id = 197}, learningMode),
@@ -38,7 +38,7 @@ namespace GroundSchool.Test.DataModels.UserDatabase
 			SessionQuiz.UpdateQuizes(new StudySession
 			{
 				StudyMode = learningMode,
-				Quizes = new List<Quiz>
+				Quizes = new List<Core.Quiz>
 				{
 					new SingleSelectQuiz(new Question{Id = 153}, learningMode),
 					new SingleSelectQuiz(new Question{Id = 197}, learningMode),
@@ -60,12 +60,12 @@ namespace GroundSchool.Test.DataModels.UserDatabase
 			var session = new StudySession
 			{
 				StudyMode = learningMode,
-				Quizes = new List<Quiz>
+				Quizes = new List<Core.Quiz>
 				{
-					new SingleSelectQuiz(new Question{Id = 153}, learningMode) {Status = Quiz.StatusVariant.Informational },
-					new SingleSelectQuiz(new Question{Id = 197}, learningMode) {Status = Quiz.StatusVariant.Informational },
-					new SingleSelectQuiz(new Question{Id = 459}, learningMode) {Status = Quiz.StatusVariant.Correct },
-					new SingleSelectQuiz(new Question{Id = 467}, learningMode) {Status = Quiz.StatusVariant.Incorrect },
+					new SingleSelectQuiz(new Question{Id = 153}, learningMode) {Status = Core.Quiz.StatusVariant.Informational },
+					new SingleSelectQuiz(new Question{Id = 197}, learningMode) {Status = Core.Quiz.StatusVariant.Informational },
+					new SingleSelectQuiz(new Question{Id = 459}, learningMode) {Status = Core.Quiz.StatusVariant.Correct },
+					new SingleSelectQuiz(new Question{Id = 467}, learningMode) {Status = Core.Quiz.StatusVariant.Incorrect },
 				}
 			};
 
@@ -81,15 +81,15 @@ namespace GroundSchool.Test.DataModels.UserDatabase
 		{
 			var learningMode = new LearningMode();
 
-			var quiz1 = new SingleSelectQuiz(new Question { Id = 153 }, learningMode) { Status = Quiz.StatusVariant.Informational, UserAnswer = 1 };
-			var quiz2 = new SingleSelectQuiz(new Question { Id = 197 }, learningMode) { Status = Quiz.StatusVariant.Informational, UserAnswer = 1 };
-			var quiz3 = new SingleSelectQuiz(new Question { Id = 459 }, learningMode) { Status = Quiz.StatusVariant.Correct, UserAnswer = 1 };
-			var quiz4 = new SingleSelectQuiz(new Question { Id = 467 }, learningMode) { Status = Quiz.StatusVariant.Correct, UserAnswer = 1 };
+			var quiz1 = new SingleSelectQuiz(new Question { Id = 153 }, learningMode) { Status = Core.Quiz.StatusVariant.Informational, UserAnswer = 1 };
+			var quiz2 = new SingleSelectQuiz(new Question { Id = 197 }, learningMode) { Status = Core.Quiz.StatusVariant.Informational, UserAnswer = 1 };
+			var quiz3 = new SingleSelectQuiz(new Question { Id = 459 }, learningMode) { Status = Core.Quiz.StatusVariant.Correct, UserAnswer = 1 };
+			var quiz4 = new SingleSelectQuiz(new Question { Id = 467 }, learningMode) { Status = Core.Quiz.StatusVariant.Correct, UserAnswer = 1 };
 			
 			var session = new StudySession
 			{
 				StudyMode = learningMode,
-				Quizes = new List<Quiz> { quiz1, quiz2, quiz3, quiz4 }
+				Quizes = new List<Core.Quiz> { quiz1, quiz2, quiz3, quiz4 }
 			};
 
 			SessionQuiz.UpdateQuizes(session, 1);
@@ -104,15 +104,15 @@ namespace GroundSchool.Test.DataModels.UserDatabase
 		{
 			var learningMode = new LearningMode();
 
-			var quiz1 = new SingleSelectQuiz(new Question { Id = 153 }, learningMode) { Status = Quiz.StatusVariant.Informational, UserAnswer = 1 };
-			var quiz2 = new SingleSelectQuiz(new Question { Id = 197 }, learningMode) { Status = Quiz.StatusVariant.Informational, UserAnswer = 1 };
-			var quiz3 = new SingleSelectQuiz(new Question { Id = 459 }, learningMode) { Status = Quiz.StatusVariant.Informational };
-			var quiz4 = new SingleSelectQuiz(new Question { Id = 467 }, learningMode) { Status = Quiz.StatusVariant.Informational };
+			var quiz1 = new SingleSelectQuiz(new Question { Id = 153 }, learningMode) { Status = Core.Quiz.StatusVariant.Informational, UserAnswer = 1 };
+			var quiz2 = new SingleSelectQuiz(new Question { Id = 197 }, learningMode) { Status = Core.Quiz.StatusVariant.Informational, UserAnswer = 1 };
+			var quiz3 = new SingleSelectQuiz(new Question { Id = 459 }, learningMode) { Status = Core.Quiz.StatusVariant.Informational };
+			var quiz4 = new SingleSelectQuiz(new Question { Id = 467 }, learningMode) { Status = Core.Quiz.StatusVariant.Informational };
 		
 			var session = new StudySession
 			{
 				StudyMode = learningMode,
-				Quizes = new List<Quiz> { quiz1, quiz2, quiz3, quiz4 }
+				Quizes = new List<Core.Quiz> { quiz1, quiz2, quiz3, quiz4 }
 			};
 
 			SessionQuiz.UpdateQuizes(session, 1);

@@ -1,0 +1,136 @@
+using System.Collections.Generic;
+using System.Linq;
+using GroundSchool.Core.DataModels.UserDatabase;
+using SQLite;
+
+namespace GroundSchool.Core.DataModels
+{
+    /// <summary>
+    /// How much of an ACS area the current session has chosen.
+    /// </summary>
+    public enum AcsState
+    {
+        Empty,
+        Partial,
+        Full
+    }
+
+    /// <summary>
+    /// An Airman Certification Standards code, table AcsCodes: a top-level area (ParentId 0) or one of its
+    /// codes. Questions are linked to a code in table QuestionAcsCodes.
+    /// </summary>
+    public class AcsCode : JsonModel
+    {
+        public int Id { get; set; }
+
+        public int ParentId { get; set; }
+
+        public string Code { get; set; }
+
+        public string Description { get; set; }
+
+        [Ignore]
+        public List<AcsCode> Children { get; set; } = new List<AcsCode>();
+
+        [Ignore]
+        public int QuestionCount { get; set; }
+
+        /// <summary>
+        /// Every question of the code is in the highest stack.
+        /// </summary>
+        [Ignore]
+        public bool IsCompleted { get; set; }
+
+        [Ignore]
+        public AcsState State { get; set; }
+
+        /// <summary>
+        /// The code of the questions that have none.
+        /// </summary>
+        public static AcsCode Unspecified => new AcsCode { Id = 0, Code = string.Empty, Description = "Unspecified" };
+
+        /// <summary>
+        /// The top-level codes of the questions of the current session's test under its image options,
+        /// with their children, question counts and the state of the session's choice.
+        /// </summary>
+        public static IEnumerable<AcsCode> ListBySelectedOptions()
+        {
+            var session = SessionManager.Current;
+            var selected = new HashSet<int>(session.AcsCodeIds);
+            var stacks = Stack.GetStackNumbers();
+            var codes = DSDatabase.Query<AcsCode>("SELECT * FROM AcsCodes ORDER BY Id");
+            var byId = codes.ToDictionary(c => c.Id);
+            var codeOfQuestion = GetCodeIdsByQuestionId();
+
+            int TopLevelId(int questionId)
+            {
+                if (!codeOfQuestion.TryGetValue(questionId, out var id))
+                    return Unspecified.Id;
+                while (byId[id].ParentId != 0)
+                    id = byId[id].ParentId;
+                return id;
+            }
+
+            var questionsByArea = Question.ListForImageOptions().GroupBy(q => TopLevelId(q.Id)).ToDictionary(g => g.Key);
+            var areas = codes.Where(c => c.ParentId == 0).Concat(new[] { Unspecified })
+                .Where(c => questionsByArea.ContainsKey(c.Id))
+                .ToList();
+
+            foreach (var area in areas)
+            {
+                var questions = questionsByArea[area.Id];
+                area.Children = codes.Where(c => c.ParentId == area.Id).ToList();
+                area.QuestionCount = questions.Count();
+                area.IsCompleted = questions.All(q =>
+                    (stacks.TryGetValue(q.Id, out var stack) ? stack : Stack.DefaultStackNumber) == Stack.HighestStackNumber);
+                var chosen = area.Children.Count(c => selected.Contains(c.Id));
+                area.State = chosen == 0 && !selected.Contains(area.Id) ? AcsState.Empty
+                    : area.Children.Count > 0 && chosen == area.Children.Count ? AcsState.Full
+                    : AcsState.Partial;
+            }
+
+            return areas;
+        }
+
+        /// <summary>
+        /// The codes of the questions of the current session's test under its image options.
+        /// </summary>
+        public static int[] GetIdsForSelectedOptions()
+        {
+            var codeOfQuestion = GetCodeIdsByQuestionId();
+            return Question.ListForImageOptions()
+                .Select(q => codeOfQuestion.TryGetValue(q.Id, out var code) ? code : Unspecified.Id)
+                .Distinct()
+                .ToArray();
+        }
+
+        public static Dictionary<int, AcsCode> GetCacheByQuestionIds(int[] questionIds)
+        {
+            if (questionIds == null || questionIds.Length == 0)
+                return new Dictionary<int, AcsCode>();
+
+            var codeOfQuestion = GetCodeIdsByQuestionId();
+            var codes = DSDatabase.Query<AcsCode>("SELECT * FROM AcsCodes").ToDictionary(c => c.Id);
+            return questionIds.Distinct().ToDictionary(id => id,
+                id => codeOfQuestion.TryGetValue(id, out var code) ? codes[code] : Unspecified);
+        }
+
+        public static AcsCode GetByQuestionId(int questionId)
+        {
+            return GetCacheByQuestionIds(new[] { questionId })[questionId];
+        }
+
+        internal static Dictionary<int, int> GetCodeIdsByQuestionId()
+        {
+            return DSDatabase.Query<QuestionAcsCode>("SELECT * FROM QuestionAcsCodes")
+                .ToDictionary(x => x.QuestionId, x => x.AcsCodeId);
+        }
+
+        private class QuestionAcsCode
+        {
+            public int QuestionId { get; set; }
+
+            public int AcsCodeId { get; set; }
+        }
+    }
+}
