@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using GroundSchool.Core.DataModels;
+using GroundSchool.Core.DataModels.UserDatabase;
 using GroundSchool.Core.Extensions;
 using Newtonsoft.Json;
 
@@ -56,7 +57,7 @@ namespace GroundSchool.Core
 
         public bool AutoStackMoveLearning { get; set; }
 
-        public List<int> EnabledStacks { get; set; } = Enumerable.Range(1, 5).ToList();
+        public List<int> EnabledStacks { get; set; } = Stack.AllStackNumbers.ToList();
 
         public bool SoundOn { get; set; } = true;
 

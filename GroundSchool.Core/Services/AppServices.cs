@@ -109,7 +109,7 @@ namespace GroundSchool.Core.Services
         {
             if (session.OnlyImageRelatedQuestions)
                 return Result.Fail("Sign-off needs all questions: turn the figure filter off.");
-            if (Enumerable.Range(Stack.LowestStackNumber, Stack.HighestStackNumber).Any(s => !session.EnabledStacks.Contains(s)))
+            if (Stack.AllStackNumbers.Any(s => !session.EnabledStacks.Contains(s)))
                 return Result.Fail("Sign-off needs every stack.");
             if (Chapter.ChaptersContainingQuestions(session.TestId).Any(c => !session.ChapterIds.Contains(c.Id)))
                 return Result.Fail("Sign-off needs every chapter of the test.");

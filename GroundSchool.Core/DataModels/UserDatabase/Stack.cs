@@ -14,6 +14,9 @@ namespace GroundSchool.Core.DataModels.UserDatabase
         public const int DefaultStackNumber = 3;
         public const int HighestStackNumber = 5;
 
+        internal static IEnumerable<int> AllStackNumbers =>
+            Enumerable.Range(LowestStackNumber, HighestStackNumber - LowestStackNumber + 1);
+
         [PrimaryKey]
         public int QuestionId { get; set; }
 
@@ -63,7 +66,7 @@ namespace GroundSchool.Core.DataModels.UserDatabase
         public static Dictionary<int, int> GetQuestionCountForStacks()
         {
             var stacks = GetStackNumbers();
-            var counts = Enumerable.Range(LowestStackNumber, HighestStackNumber).ToDictionary(n => n, n => 0);
+            var counts = AllStackNumbers.ToDictionary(n => n, n => 0);
             foreach (var question in Question.Filter(new QuestionFilter[0], SessionManager.Current.TestId))
                 counts[stacks.TryGetValue(question.Id, out var stack) ? stack : DefaultStackNumber]++;
             return counts;
