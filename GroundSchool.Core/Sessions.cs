@@ -71,6 +71,11 @@ namespace GroundSchool.Core
             return session;
         }
 
+        public bool IsSynchronized(long id)
+        {
+            return DSDatabase.User.Find<StoredSession>(id)?.Synchronized == true;
+        }
+
         public void Rename(long id, string name)
         {
             DSDatabase.User.Execute("UPDATE StoredSession SET Name = ? WHERE Id = ?", name, id);
@@ -128,7 +133,7 @@ namespace GroundSchool.Core
 
         public bool IsCloudSession(long id)
         {
-            return storage.Load(id)?.Synchronized == true;
+            return storage.IsSynchronized(id);
         }
 
         public Task<Result<long>> CopyToLocalAsync(long id)

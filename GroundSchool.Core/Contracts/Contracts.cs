@@ -37,6 +37,11 @@ namespace GroundSchool.Core.Contracts.Data
         /// </summary>
         StudySession Load(long id);
 
+        /// <summary>
+        /// Whether the saved session is a cloud session; false when there is none with the id.
+        /// </summary>
+        bool IsSynchronized(long id);
+
         void Rename(long id, string name);
 
         void Delete(long id);

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using GroundSchool.Core.DataModels.UserDatabase;
@@ -47,7 +48,9 @@ namespace GroundSchool.Core.DataModels
         /// <summary>
         /// The code of the questions that have none.
         /// </summary>
-        public static AcsCode Unspecified => new AcsCode { Id = 0, Code = string.Empty, Description = "Unspecified" };
+        public static AcsCode Unspecified => new AcsCode { Id = UnspecifiedId, Code = string.Empty, Description = "Unspecified" };
+
+        private const int UnspecifiedId = 0;
 
         /// <summary>
         /// The top-level codes of the questions of the current session's test under its image options,
@@ -57,16 +60,15 @@ namespace GroundSchool.Core.DataModels
         {
             var session = SessionManager.Current;
             var selected = new HashSet<int>(session.AcsCodeIds);
-            var stacks = Stack.GetStackNumbers();
+            var stackOf = Stack.GetStackNumbers();
             var codes = DSDatabase.Query<AcsCode>("SELECT * FROM AcsCodes ORDER BY Id");
             var byId = codes.ToDictionary(c => c.Id);
-            var codeOfQuestion = GetCodeIdsByQuestionId();
+            var codeOf = GetCodeIdOfQuestion();
 
             int TopLevelId(int questionId)
             {
-                if (!codeOfQuestion.TryGetValue(questionId, out var id))
-                    return Unspecified.Id;
-                while (byId[id].ParentId != 0)
+                var id = codeOf(questionId);
+                while (id != UnspecifiedId && byId[id].ParentId != 0)
                     id = byId[id].ParentId;
                 return id;
             }
@@ -81,8 +83,7 @@ namespace GroundSchool.Core.DataModels
                 var questions = questionsByArea[area.Id];
                 area.Children = codes.Where(c => c.ParentId == area.Id).ToList();
                 area.QuestionCount = questions.Count();
-                area.IsCompleted = questions.All(q =>
-                    (stacks.TryGetValue(q.Id, out var stack) ? stack : Stack.DefaultStackNumber) == Stack.HighestStackNumber);
+                area.IsCompleted = questions.All(q => stackOf(q.Id) == Stack.HighestStackNumber);
                 var chosen = area.Children.Count(c => selected.Contains(c.Id));
                 area.State = chosen == 0 && !selected.Contains(area.Id) ? AcsState.Empty
                     : area.Children.Count > 0 && chosen == area.Children.Count ? AcsState.Full
@@ -97,9 +98,9 @@ namespace GroundSchool.Core.DataModels
         /// </summary>
         public static int[] GetIdsForSelectedOptions()
         {
-            var codeOfQuestion = GetCodeIdsByQuestionId();
+            var codeOf = GetCodeIdOfQuestion();
             return Question.ListForImageOptions()
-                .Select(q => codeOfQuestion.TryGetValue(q.Id, out var code) ? code : Unspecified.Id)
+                .Select(q => codeOf(q.Id))
                 .Distinct()
                 .ToArray();
         }
@@ -109,10 +110,10 @@ namespace GroundSchool.Core.DataModels
             if (questionIds == null || questionIds.Length == 0)
                 return new Dictionary<int, AcsCode>();
 
-            var codeOfQuestion = GetCodeIdsByQuestionId();
+            var codeOf = GetCodeIdOfQuestion();
             var codes = DSDatabase.Query<AcsCode>("SELECT * FROM AcsCodes").ToDictionary(c => c.Id);
             return questionIds.Distinct().ToDictionary(id => id,
-                id => codeOfQuestion.TryGetValue(id, out var code) ? codes[code] : Unspecified);
+                id => codes.TryGetValue(codeOf(id), out var code) ? code : Unspecified);
         }
 
         public static AcsCode GetByQuestionId(int questionId)
@@ -120,10 +121,14 @@ namespace GroundSchool.Core.DataModels
             return GetCacheByQuestionIds(new[] { questionId })[questionId];
         }
 
-        internal static Dictionary<int, int> GetCodeIdsByQuestionId()
+        /// <summary>
+        /// The code id of each question, read once: the unspecified one for a question without a code.
+        /// </summary>
+        internal static Func<int, int> GetCodeIdOfQuestion()
         {
-            return DSDatabase.Query<QuestionAcsCode>("SELECT * FROM QuestionAcsCodes")
+            var codes = DSDatabase.Query<QuestionAcsCode>("SELECT * FROM QuestionAcsCodes")
                 .ToDictionary(x => x.QuestionId, x => x.AcsCodeId);
+            return questionId => codes.TryGetValue(questionId, out var code) ? code : UnspecifiedId;
         }
 
         private class QuestionAcsCode

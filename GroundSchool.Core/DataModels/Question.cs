@@ -102,21 +102,19 @@ namespace GroundSchool.Core.DataModels
                 var session = SessionManager.Current;
                 var chapters = new HashSet<int>(session.ChapterIds);
                 var enabledStacks = new HashSet<int>(session.EnabledStacks);
-                var stacks = Stack.GetStackNumbers();
+                var stackOf = Stack.GetStackNumbers();
                 var criteria = new List<QuestionFilter>
                 {
                     new QuestionFilter(q => chapters.Contains(q.ChapterId)),
-                    new QuestionFilter(q => enabledStacks.Contains(
-                        stacks.TryGetValue(q.Id, out var stack) ? stack : Stack.DefaultStackNumber)),
+                    new QuestionFilter(q => enabledStacks.Contains(stackOf(q.Id))),
                     ForImageOptions(session)
                 };
 
                 if (session.AcsCodeIds.Count > 0)
                 {
                     var codes = new HashSet<int>(session.AcsCodeIds);
-                    var codeOfQuestion = AcsCode.GetCodeIdsByQuestionId();
-                    criteria.Add(new QuestionFilter(q =>
-                        codes.Contains(codeOfQuestion.TryGetValue(q.Id, out var code) ? code : AcsCode.Unspecified.Id)));
+                    var codeOf = AcsCode.GetCodeIdOfQuestion();
+                    criteria.Add(new QuestionFilter(q => codes.Contains(codeOf(q.Id))));
                 }
 
                 return criteria;

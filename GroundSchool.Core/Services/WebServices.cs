@@ -74,6 +74,16 @@ namespace GroundSchool.Core.Services
             return Result.Ok(response.Content.ReadAsStringAsync().GetAwaiter().GetResult());
         }
 
+        /// <summary>
+        /// The object a successful call's body holds as JSON, or the call's failure.
+        /// </summary>
+        internal static Result<T> FromJson<T>(Result<string> response)
+        {
+            return response.IsSuccess
+                ? Result.Ok(JsonConvert.DeserializeObject<T>(response.Value))
+                : Result.Fail<T>(response.Error);
+        }
+
         public Result CheckPreconditions()
         {
             return HomeHostResult(reachability.IsHostReachable(Setting.HomeHostName));
@@ -158,10 +168,8 @@ namespace GroundSchool.Core.Services
         /// </summary>
         public async Task<Result<User>> IsAccountValidAsync()
         {
-            var response = await apiCloudService.CallApiAsync(CloudAction.ValidateAccount, ApiCloudService.ReadContent);
-            return response.IsSuccess
-                ? Result.Ok(JsonConvert.DeserializeObject<User>(response.Value))
-                : Result.Fail<User>(response.Error);
+            return ApiCloudService.FromJson<User>(
+                await apiCloudService.CallApiAsync(CloudAction.ValidateAccount, ApiCloudService.ReadContent));
         }
 
         public async Task<Result> DeleteAccountAsync()
@@ -263,10 +271,8 @@ namespace GroundSchool.Core.Services
 
         public async Task<Result<SessionViewModel[]>> GetListAsync()
         {
-            var response = await apiCloudService.CallApiAsync(CloudAction.GetSessionList, ApiCloudService.ReadContent);
-            return response.IsSuccess
-                ? Result.Ok(JsonConvert.DeserializeObject<SessionViewModel[]>(response.Value))
-                : Result.Fail<SessionViewModel[]>(response.Error);
+            return ApiCloudService.FromJson<SessionViewModel[]>(
+                await apiCloudService.CallApiAsync(CloudAction.GetSessionList, ApiCloudService.ReadContent));
         }
 
         /// <summary>

@@ -28,10 +28,11 @@ namespace GroundSchool.Core.DataModels.UserDatabase
 
         public static void Toggle(int questionId)
         {
-            if (ForQuestionId(questionId) == null)
+            var flag = ForQuestionId(questionId);
+            if (flag == null)
                 DSDatabase.User.Insert(new T { SessionId = SessionManager.Current.Id, QuestionId = questionId });
             else
-                Remove(questionId);
+                Remove(flag);
         }
 
         /// <summary>
@@ -40,8 +41,12 @@ namespace GroundSchool.Core.DataModels.UserDatabase
         public static void Remove(int questionId)
         {
             var flag = ForQuestionId(questionId);
-            if (flag == null)
-                return;
+            if (flag != null)
+                Remove(flag);
+        }
+
+        private static void Remove(T flag)
+        {
             DSDatabase.User.Delete(flag);
             DSDatabase.User.Insert(new DeleteHistory { TableName = typeof(T).Name, DeletedId = flag.Id.Value });
         }

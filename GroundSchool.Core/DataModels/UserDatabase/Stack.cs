@@ -65,16 +65,20 @@ namespace GroundSchool.Core.DataModels.UserDatabase
         /// </summary>
         public static Dictionary<int, int> GetQuestionCountForStacks()
         {
-            var stacks = GetStackNumbers();
+            var stackOf = GetStackNumbers();
             var counts = AllStackNumbers.ToDictionary(n => n, n => 0);
             foreach (var question in Question.Filter(new QuestionFilter[0], SessionManager.Current.TestId))
-                counts[stacks.TryGetValue(question.Id, out var stack) ? stack : DefaultStackNumber]++;
+                counts[stackOf(question.Id)]++;
             return counts;
         }
 
-        internal static Dictionary<int, int> GetStackNumbers()
+        /// <summary>
+        /// The stack number of each question, read once: the default one for a question without a row.
+        /// </summary>
+        internal static Func<int, int> GetStackNumbers()
         {
-            return DSDatabase.User.List<Stack>().ToDictionary(s => s.QuestionId, s => s.StackNumber);
+            var stacks = DSDatabase.User.List<Stack>().ToDictionary(s => s.QuestionId, s => s.StackNumber);
+            return questionId => stacks.TryGetValue(questionId, out var stack) ? stack : DefaultStackNumber;
         }
     }
 }
