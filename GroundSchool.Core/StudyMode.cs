@@ -61,7 +61,7 @@ namespace GroundSchool.Core
         }
 
         /// <summary>
-        /// A quiz is kept until it is answered correctly; the current one is kept in any case.
+        /// Every answered quiz is kept, correct or not, and so is the current one; unanswered ones are dropped.
         /// </summary>
         protected static bool KeepsUntilCorrect(Quiz quiz, bool isCurrent)
         {

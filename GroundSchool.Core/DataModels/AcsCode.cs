@@ -81,7 +81,7 @@ namespace GroundSchool.Core.DataModels
             foreach (var area in areas)
             {
                 var questions = questionsByArea[area.Id];
-                area.Children = codes.Where(c => c.ParentId == area.Id).ToList();
+                area.Children = codes.Where(c => c.ParentId == area.Id && area.Id != UnspecifiedId).ToList();
                 area.QuestionCount = questions.Count();
                 area.IsCompleted = questions.All(q => stackOf(q.Id) == Stack.HighestStackNumber);
                 var chosen = area.Children.Count(c => selected.Contains(c.Id));

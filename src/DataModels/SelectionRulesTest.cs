@@ -47,6 +47,15 @@ namespace GroundSchool.Test.DataModels
         }
 
         [Test]
+        public void AcsCode_UnspecifiedArea_HasNoChildren()
+        {
+            var areas = AcsCode.ListBySelectedOptions().ToArray();
+
+            Assert.That(areas.Single(a => a.Id == AcsCode.Unspecified.Id).Children, Is.Empty);
+            Assert.That(areas.Single(a => a.Id == 250).Children.Select(c => c.Id), Is.EqualTo(new[] { 255, 256, 257 }));
+        }
+
+        [Test]
         public void Stack_MovesStayWithinOneToFive()
         {
             Stack.SetForQuestionId(5, 9001);
