@@ -55,11 +55,15 @@ namespace GroundSchool.Core
             Open(DSDatabase.MainContext, new DbContext(MainDbName, true));
             var release = Setting.GetDbReleaseVersion(DSDatabase.MainContext);
             if (release < Setting.MinDbVersion)
+            {
                 return Result.Fail($"The content database ({release}) is older than {Setting.MinDbVersion}.");
+            }
 
             var user = new DbContext(UserDbName, false);
             foreach (var table in UserTables)
+            {
                 user.CreateTable(table);
+            }
             Open(DSDatabase.UserContext, user);
             return UserDbValidator.Validate(UserDbName);
         }
@@ -67,7 +71,9 @@ namespace GroundSchool.Core
         private static void Open(string name, DbContext context)
         {
             if (DSDatabase.Context.TryGetValue(name, out var old))
+            {
                 old.Dispose();
+            }
             DSDatabase.Context[name] = context;
         }
     }

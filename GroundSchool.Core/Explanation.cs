@@ -17,9 +17,13 @@ namespace GroundSchool.Core
             {
                 html.Append("<p>");
                 if (string.IsNullOrWhiteSpace(scheme))
+                {
                     html.Append(Encode(reference.Text));
+                }
                 else
+                {
                     html.Append($"<a href=\"{scheme}://library/{reference.LibraryId}\">{Encode(reference.Text)}</a>");
+                }
                 html.Append("</p>");
             }
 

@@ -42,7 +42,9 @@ namespace GroundSchool.Core
                 ? null
                 : SubjectMatterCode.GetListByNames(new[] { subjectMatterCode }).FirstOrDefault();
             if (!string.IsNullOrEmpty(subjectMatterCode) && code == null)
+            {
                 return Enumerable.Empty<Question>();
+            }
 
             return DSDatabase.Query<Question>("SELECT * FROM Questions ORDER BY Id")
                 .Where(q => testId == 0 || q.TestId == testId)

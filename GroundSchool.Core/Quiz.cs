@@ -72,7 +72,9 @@ namespace GroundSchool.Core
         {
             var quiz = new SingleSelectQuiz(question, mode);
             if (question.LockAnswers)
+            {
                 return quiz;
+            }
 
             switch (mode.ShuffleVariant)
             {

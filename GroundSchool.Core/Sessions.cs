@@ -59,7 +59,9 @@ namespace GroundSchool.Core
         {
             var row = DSDatabase.User.Find<StoredSession>(id);
             if (row == null)
+            {
                 return null;
+            }
 
             var session = JsonConvert.DeserializeObject<StudySession>(row.Data, JsonSettings);
             session.Id = row.Id;
@@ -148,11 +150,15 @@ namespace GroundSchool.Core
         {
             var copy = Copy(id, true);
             if (copy.IsFailure)
+            {
                 return copy;
+            }
 
             var upload = await cloud.UploadSessionAsync(copy.Value);
             if (upload.IsSuccess)
+            {
                 return copy;
+            }
 
             storage.Delete(copy.Value);
             return Result.Fail<long>(upload.Error);
@@ -162,7 +168,9 @@ namespace GroundSchool.Core
         {
             var session = storage.Load(id);
             if (session == null)
+            {
                 return Result.Fail<long>($"No session {id}.");
+            }
 
             session.Id = SessionManager.DefaultSessionId;
             session.Synchronized = synchronized;

@@ -35,7 +35,9 @@ namespace GroundSchool.Core
         public void Track(Exception exception)
         {
             if (exception != null)
+            {
                 Telemetry.Add("EXCEPTION", exception.ToString());
+            }
         }
 
         /// <summary>
@@ -45,16 +47,24 @@ namespace GroundSchool.Core
         {
             var records = Telemetry.List();
             if (records.Count == 0)
+            {
                 return Result.Ok();
+            }
             var reachable = await ApiCloudService.CheckHomeHostAsync(reachability);
             if (reachable.IsFailure)
+            {
                 return reachable;
+            }
 
             var response = await apiCloudService.CallApiAsync(CloudAction.SendTelemetry, ApiCloudService.ReadContent,
                 new Dictionary<string, string> { ["data"] = records.ToJson() });
             if (response.IsSuccess)
+            {
                 foreach (var record in records)
+                {
                     DSDatabase.User.Delete(record);
+                }
+            }
             return response;
         }
     }

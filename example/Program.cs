@@ -86,19 +86,25 @@ namespace GroundSchool.Example
 
             Console.WriteLine($"Tests of group {Group.GetAbbreviation(session.GroupId)}:");
             foreach (var test in Test.GetListByGroupId(session.GroupId))
+            {
                 Console.WriteLine($"  {test.Abbreviation,-5} {test.QuestionCount,4} questions");
+            }
 
             var current = Test.GetById(session.TestId);
             Console.WriteLine($"Chapters of test {current.Abbreviation}:");
             foreach (var chapter in Chapter.ListBySelectedOptions())
+            {
                 Console.WriteLine($"  {chapter.Title,-12} {chapter.QuestionCount,4} questions");
+            }
 
             var question = Question.Filter(new QuestionFilter[0], session.TestId).First();
             var quiz = (SingleSelectQuiz)QuizFactory.GetQuizForQuestion(question, session.StudyMode);
             var wrong = quiz.Variants.First(a => !a.IsCorrect);
             Console.WriteLine($"Quiz: {question.Text}");
             foreach (var answer in quiz.Variants)
+            {
                 Console.WriteLine($"  [{answer.Id}] {answer.GetText()}");
+            }
             Console.WriteLine($"  answer {quiz.Answer.Id} is correct: {quiz.IsAnswerCorrect(quiz.Answer.Id)}");
             Console.WriteLine($"  answer {wrong.Id} is correct: {quiz.IsAnswerCorrect(wrong.Id)}");
 

@@ -18,7 +18,9 @@ namespace CommonLibrary.Extensions
         {
             var builder = new StringBuilder();
             foreach (var b in Encoding.UTF8.GetBytes(text))
+            {
                 builder.Append(b.ToString("X2"));
+            }
             return builder.ToString();
         }
 
@@ -29,7 +31,9 @@ namespace CommonLibrary.Extensions
         {
             var bytes = new byte[hex.Length / 2];
             for (var i = 0; i < bytes.Length; i++)
+            {
                 bytes[i] = Convert.ToByte(hex.Substring(i * 2, 2), 16);
+            }
             return Encoding.UTF8.GetString(bytes);
         }
 
@@ -41,7 +45,9 @@ namespace CommonLibrary.Extensions
         {
             var builder = new StringBuilder(text.Length);
             for (var i = 0; i < text.Length; i++)
+            {
                 builder.Append((char)(text[i] ^ (key[i % key.Length] & 0x7F)));
+            }
             return builder.ToString();
         }
     }

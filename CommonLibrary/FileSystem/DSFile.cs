@@ -16,7 +16,9 @@ namespace CommonLibrary.FileSystem
         public static void CreateDirectoryIfNotExists(string path)
         {
             if (!string.IsNullOrEmpty(path) && !Directory.Exists(path))
+            {
                 Directory.CreateDirectory(path);
+            }
         }
     }
 }

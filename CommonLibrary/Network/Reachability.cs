@@ -29,7 +29,9 @@ namespace CommonLibrary.Network
         public override async Task<bool> IsHostReachableAsync(string host)
         {
             if (string.IsNullOrWhiteSpace(host))
+            {
                 return false;
+            }
 
             var parts = host.Split(':');
             var port = parts.Length > 1 && int.TryParse(parts[1], out var p) ? p : 80;
@@ -39,7 +41,9 @@ namespace CommonLibrary.Network
                 {
                     var connect = client.ConnectAsync(parts[0], port);
                     if (await Task.WhenAny(connect, Task.Delay(Timeout)).ConfigureAwait(false) != connect)
+                    {
                         return false;
+                    }
                     await connect.ConfigureAwait(false);
                     return client.Connected;
                 }

@@ -45,7 +45,9 @@ namespace GroundSchool.Core.Classes
                     ? parts[2].Substring(0, parts[2].Length - ActionSuffix.Length)
                     : null;
                 if (!Enum.TryParse(action, out MenuAction menuAction))
+                {
                     continue;
+                }
 
                 items.Add(new MenuItem
                 {

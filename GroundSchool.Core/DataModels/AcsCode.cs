@@ -69,7 +69,9 @@ namespace GroundSchool.Core.DataModels
             {
                 var id = codeOf(questionId);
                 while (id != UnspecifiedId && byId[id].ParentId != 0)
+                {
                     id = byId[id].ParentId;
+                }
                 return id;
             }
 
@@ -108,7 +110,9 @@ namespace GroundSchool.Core.DataModels
         public static Dictionary<int, AcsCode> GetCacheByQuestionIds(int[] questionIds)
         {
             if (questionIds == null || questionIds.Length == 0)
+            {
                 return new Dictionary<int, AcsCode>();
+            }
 
             var codeOf = GetCodeIdOfQuestion();
             var codes = DSDatabase.Query<AcsCode>("SELECT * FROM AcsCodes").ToDictionary(c => c.Id);

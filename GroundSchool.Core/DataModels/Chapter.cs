@@ -33,7 +33,9 @@ namespace GroundSchool.Core.DataModels
                 .ToDictionary(g => g.Key, g => g.Count());
             var chapters = GetList(counts.Keys.ToArray());
             foreach (var chapter in chapters)
+            {
                 chapter.QuestionCount = counts[chapter.Id];
+            }
             return chapters;
         }
 

@@ -126,7 +126,9 @@ namespace GroundSchool.Core.DataModels
             internal static QuestionFilter ForImageOptions(StudySession session)
             {
                 if (!session.OnlyImageRelatedQuestions)
+                {
                     return new QuestionFilter(q => true);
+                }
 
                 switch (session.ImageReferVariant)
                 {

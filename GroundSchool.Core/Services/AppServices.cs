@@ -47,7 +47,9 @@ namespace GroundSchool.Core.Services
         {
             var valid = accountService.IsValidCredentials(email, password);
             if (valid.IsFailure)
+            {
                 return valid;
+            }
 
             UserSetting.Email = email;
             UserSetting.Password = password;
@@ -88,7 +90,9 @@ namespace GroundSchool.Core.Services
         {
             var reachable = await ApiCloudService.CheckHomeHostAsync(reachability);
             if (reachable.IsFailure)
+            {
                 return reachable;
+            }
 
             var response = await call(Setting.HomeUrl + "seat/");
             return response.IsSuccess ? Result.Ok() : Result.Fail(response.Error);
@@ -108,11 +112,17 @@ namespace GroundSchool.Core.Services
         public Result CanEnable(StudySession session)
         {
             if (session.OnlyImageRelatedQuestions)
+            {
                 return Result.Fail("Sign-off needs all questions: turn the figure filter off.");
+            }
             if (Stack.AllStackNumbers.Any(s => !session.EnabledStacks.Contains(s)))
+            {
                 return Result.Fail("Sign-off needs every stack.");
+            }
             if (Chapter.ChaptersContainingQuestions(session.TestId).Any(c => !session.ChapterIds.Contains(c.Id)))
+            {
                 return Result.Fail("Sign-off needs every chapter of the test.");
+            }
             return Result.Ok();
         }
 

@@ -114,7 +114,9 @@ namespace GroundSchool.Core.Services
         {
             var content = new MultipartFormDataContent();
             foreach (var field in Credentials())
+            {
                 content.Add(new StringContent(field.Value), field.Key);
+            }
             content.Add(new ByteArrayContent(File.ReadAllBytes(filePath)), "file", Path.GetFileName(filePath));
             return SendAsync(action, content, mapResponse);
         }
@@ -124,7 +126,9 @@ namespace GroundSchool.Core.Services
         {
             var preconditions = CheckPreconditions();
             if (preconditions.IsFailure)
+            {
                 return Result.Fail<string>(preconditions.Error);
+            }
 
             var response = await dataService.PostAsync(Setting.HomeUrl + "api/" + action, content).ConfigureAwait(false);
             return response.IsSuccess ? handler(response.Value) : Result.Fail<string>(response.Error);
@@ -196,7 +200,9 @@ namespace GroundSchool.Core.Services
         {
             var reachable = await ApiCloudService.CheckHomeHostAsync(reachability);
             if (reachable.IsFailure)
+            {
                 return reachable;
+            }
 
             var settings = UserSetting.List()
                 .Where(s => s.Name != nameof(UserSetting.Email) && s.Name != nameof(UserSetting.Password))
@@ -231,8 +237,12 @@ namespace GroundSchool.Core.Services
             var response = await apiCloudService.CallApiAsync(CloudAction.SyncUserData, ApiCloudService.ReadContent,
                 new Dictionary<string, string> { ["data"] = data.ToJson() });
             if (response.IsSuccess)
+            {
                 foreach (var item in deleted)
+                {
                     DSDatabase.User.Delete(item);
+                }
+            }
             return response;
         }
     }
@@ -255,7 +265,9 @@ namespace GroundSchool.Core.Services
         {
             var session = Storage.Load(sessionId);
             if (session == null)
+            {
                 return Result.Fail($"No session {sessionId}.");
+            }
 
             var file = Path.Combine(ApplicationData.Instance.TemporaryRootFolder, $"session{sessionId}.json");
             File.WriteAllText(file, session.ToJson());
@@ -282,7 +294,9 @@ namespace GroundSchool.Core.Services
         {
             var response = await apiCloudService.CallApiAsync(CloudAction.GetAllSessions, ApiCloudService.ReadContent);
             if (response.IsFailure)
+            {
                 return response;
+            }
 
             foreach (var session in JsonConvert.DeserializeObject<List<StudySession>>(response.Value, DbTableSessionStorage.JsonSettings))
             {

@@ -91,7 +91,9 @@ namespace GroundSchool.Core.StudyProgress
         private static int Score(Dictionary<int, List<SessionQuiz>> answers, int chapterId)
         {
             if (!answers.TryGetValue(chapterId, out var list) || list.Count == 0)
+            {
                 return -1;
+            }
             return (int)Math.Round(100.0 * list.Count(a => a.Status == Quiz.StatusVariant.Correct) / list.Count);
         }
     }

@@ -52,7 +52,9 @@ namespace GroundSchool.Core.Unlock
         {
             var payload = Payload(text);
             if (payload != null)
+            {
                 repository.Save(payload);
+            }
         }
 
         public void Relock()
@@ -71,7 +73,9 @@ namespace GroundSchool.Core.Unlock
             var start = (text ?? string.Empty).IndexOf(StartMarker);
             var end = start < 0 ? -1 : text.IndexOf(EndMarker, start + StartMarker.Length);
             if (end < 0)
+            {
                 return null;
+            }
 
             var payload = text.Substring(start + StartMarker.Length, end - start - StartMarker.Length);
             return payload.Length > 0 && payload.Length % 2 == 0 && payload.All(Uri.IsHexDigit) ? payload : null;

@@ -31,7 +31,9 @@ app.MapPost("/api/{action}", async (string action, HttpRequest request) =>
     }
 
     if (!Regex.IsMatch(email ?? "", @"^[^@\s]+@[^@\s]+\.[^@\s]+$") || string.IsNullOrEmpty(password))
+    {
         return Results.Unauthorized();
+    }
 
     var account = accounts.GetOrAdd(email, e => new Account { Id = accounts.Count + 1, Email = e });
     lock (account)
@@ -53,7 +55,9 @@ app.MapPost("/api/{action}", async (string action, HttpRequest request) =>
             case "UploadSession":
                 var file = form.Files["file"];
                 if (file == null)
+                {
                     return Results.BadRequest("no file");
+                }
                 using (var stream = file.OpenReadStream())
                 {
                     var session = JsonNode.Parse(stream).AsObject();
@@ -70,7 +74,9 @@ app.MapPost("/api/{action}", async (string action, HttpRequest request) =>
                     "application/json");
             case "RenameSession":
                 if (!account.Sessions.TryGetValue(id, out var renamed))
+                {
                     return Results.NotFound();
+                }
                 renamed["Name"] = (string)form["name"];
                 return Results.Ok();
             case "DeleteSession":

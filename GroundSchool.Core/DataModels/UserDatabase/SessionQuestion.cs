@@ -30,9 +30,13 @@ namespace GroundSchool.Core.DataModels.UserDatabase
         {
             var flag = ForQuestionId(questionId);
             if (flag == null)
+            {
                 DSDatabase.User.Insert(new T { SessionId = SessionManager.Current.Id, QuestionId = questionId });
+            }
             else
+            {
                 Remove(flag);
+            }
         }
 
         /// <summary>
@@ -42,7 +46,9 @@ namespace GroundSchool.Core.DataModels.UserDatabase
         {
             var flag = ForQuestionId(questionId);
             if (flag != null)
+            {
                 Remove(flag);
+            }
         }
 
         private static void Remove(T flag)

@@ -48,7 +48,9 @@ namespace GroundSchool.Core.DataModels.UserDatabase
             DSDatabase.User.RunInTransaction(() =>
             {
                 foreach (var questionId in questionIds)
+                {
                     SetForQuestionId(stackNumber, questionId);
+                }
             });
         }
 
@@ -68,7 +70,9 @@ namespace GroundSchool.Core.DataModels.UserDatabase
             var stackOf = GetStackNumbers();
             var counts = AllStackNumbers.ToDictionary(n => n, n => 0);
             foreach (var question in Question.Filter(new QuestionFilter[0], SessionManager.Current.TestId))
+            {
                 counts[stackOf(question.Id)]++;
+            }
             return counts;
         }
 

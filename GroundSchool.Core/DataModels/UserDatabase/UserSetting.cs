@@ -64,7 +64,9 @@ namespace GroundSchool.Core.DataModels.UserDatabase
         public static void SetSettingValueForInstalledGroups(string name, string value)
         {
             foreach (var group in Group.GetList())
+            {
                 SetSettingValue(GroupSettingName(name, group.Id), value, DSDatabase.UserContext);
+            }
         }
 
         /// <summary>

@@ -14,7 +14,9 @@ namespace GroundSchool.Core.Database.Validation
         public static Result Validate(string path)
         {
             if (string.IsNullOrEmpty(path) || !File.Exists(path))
+            {
                 return Result.Fail($"The user database '{path}' does not exist.");
+            }
             try
             {
                 using (var db = new DbContext(path, true))
