@@ -8,6 +8,12 @@ namespace GroundSchool.Test.DataModels
     [TestFixture]
     public class ChapterTest
     {
+        [TearDown]
+        public void TearDown()
+        {
+            SessionManager.LoadDefault();
+        }
+
         [Test]
         public void ShouldLoadById()
         {

@@ -34,6 +34,7 @@ namespace GroundSchool.Test.Session
             Assert.That(realSession.Synchronized, Is.False);
         }
 
+        [Test]
         public void StudySession_Reset_PopulateDefaultValues()
         {
             var session = new StudySession
@@ -50,6 +51,7 @@ namespace GroundSchool.Test.Session
             Assert.That(session.IsSignoffEnabled, Is.False);
         }
 
+        [Test]
         public void StudySession_ShuffleQuestions_WorksOnEmptyList()
         {
             var session = new StudySession();
