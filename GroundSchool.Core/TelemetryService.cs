@@ -58,14 +58,7 @@ namespace GroundSchool.Core
 
             var response = await apiCloudService.CallApiAsync(CloudAction.SendTelemetry, ApiCloudService.ReadContent,
                 new Dictionary<string, string> { ["data"] = records.ToJson() });
-            if (response.IsSuccess)
-            {
-                foreach (var record in records)
-                {
-                    DSDatabase.User.Delete(record);
-                }
-            }
-            return response;
+            return ApiCloudService.DeleteWhenSent(response, records);
         }
     }
 }

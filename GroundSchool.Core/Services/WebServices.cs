@@ -84,6 +84,21 @@ namespace GroundSchool.Core.Services
                 : Result.Fail<T>(response.Error);
         }
 
+        /// <summary>
+        /// Removes the sent rows from the user database once the call that sent them has succeeded.
+        /// </summary>
+        internal static Result DeleteWhenSent<T>(Result<string> response, IEnumerable<T> sent)
+        {
+            if (response.IsSuccess)
+            {
+                foreach (var row in sent)
+                {
+                    DSDatabase.User.Delete(row);
+                }
+            }
+            return response;
+        }
+
         public Result CheckPreconditions()
         {
             return HomeHostResult(reachability.IsHostReachable(Setting.HomeHostName));
@@ -236,14 +251,7 @@ namespace GroundSchool.Core.Services
             };
             var response = await apiCloudService.CallApiAsync(CloudAction.SyncUserData, ApiCloudService.ReadContent,
                 new Dictionary<string, string> { ["data"] = data.ToJson() });
-            if (response.IsSuccess)
-            {
-                foreach (var item in deleted)
-                {
-                    DSDatabase.User.Delete(item);
-                }
-            }
-            return response;
+            return ApiCloudService.DeleteWhenSent(response, deleted);
         }
     }
 
