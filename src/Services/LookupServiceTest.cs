@@ -21,12 +21,12 @@ namespace GroundSchool.Test.Services
 		[Test]
 		public void LookupService_GetQuestionListForCriteria_ShouldSearchCorrectNumberOfQuestions()
 		{
-			var chapterIds1 = new[] { 2 };
-			var numberOfQuestions1 = 69; 
+			var oneChapterIds = new[] { 2 };
+			var oneChapterQuestionCount = 69; 
 
-			var questions1 = LookupService.GetQuestionListForCriteria(chapterIds1, new List<string>(), string.Empty,
+			var oneChapterQuestions = LookupService.GetQuestionListForCriteria(oneChapterIds, new List<string>(), string.Empty,
 			                                                         0);
-			Assert.That(questions1.Length, Is.EqualTo(numberOfQuestions1));
+			Assert.That(oneChapterQuestions.Length, Is.EqualTo(oneChapterQuestionCount));
 
 			var chapterIds = new[] { 2, 3, 4 };
 			var numberOfQuestions = 162;
