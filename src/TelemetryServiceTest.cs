@@ -53,7 +53,7 @@ namespace GroundSchool.Test
         {
             // Act
 
-            telemetryService.Track((System.Exception) null);
+            telemetryService.Track(null);
 
             // Assert
 

@@ -46,8 +46,8 @@ namespace GroundSchool.Test.Quiz
 
         private Answer[] GetAnswers(Core.StudyMode.ShuffleOption shuffleOption, int id = 153)
         {
-            return ((QuizFactory.GetQuizForQuestion(Question.GetById(id), new Study1Mode() { ShuffleVariant = shuffleOption })
-                as SingleSelectQuiz).Variants as Answer[]);
+            return (QuizFactory.GetQuizForQuestion(Question.GetById(id), new Study1Mode() { ShuffleVariant = shuffleOption })
+                as SingleSelectQuiz).Variants;
         }
     }
 }

@@ -32,7 +32,7 @@ namespace GroundSchool.Test.Quiz
         [Test]
         public void SingleSelectQuiz_AnswerVariants_ThreeAvailable()
         {
-            Assert.That(((Answer[])quiz.Variants).Length, Is.EqualTo(3));
+            Assert.That(quiz.Variants.Length, Is.EqualTo(3));
         }
 
         [Test]
