@@ -74,7 +74,7 @@ namespace GroundSchool.Test.DataModels
             Favorite.Toggle(153);
             SessionManager.SetCurrent(new StudySession { Id = 5 });
             var inOtherSession = Favorite.IsFavorite(153);
-            Favorite.RemoveAllForSession(0);
+            Favorite.RemoveAllForSession(SessionManager.DefaultSessionId);
 
             Assert.That(inOtherSession, Is.False);
         }

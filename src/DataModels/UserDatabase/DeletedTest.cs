@@ -23,8 +23,8 @@ namespace GroundSchool.Test.DataModels.UserDatabase
         private void CleanUp()
         {
             DSDatabase.Context["USER"].ExecuteNonQuery("DELETE FROM DELETEHISTORY");
-            Favorite.RemoveAllForSession(0);
-            Mark.RemoveAllForSession(0);
+            Favorite.RemoveAllForSession(SessionManager.DefaultSessionId);
+            Mark.RemoveAllForSession(SessionManager.DefaultSessionId);
         }
 
         [Test]

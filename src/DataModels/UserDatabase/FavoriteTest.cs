@@ -1,3 +1,4 @@
+using GroundSchool.Core;
 using GroundSchool.Core.DataModels.UserDatabase;
 using NUnit.Framework;
 
@@ -9,13 +10,13 @@ namespace GroundSchool.Test.DataModels.UserDatabase
         [SetUp]
         public void SetUp()
         {
-            Favorite.RemoveAllForSession(0);
+            Favorite.RemoveAllForSession(SessionManager.DefaultSessionId);
         }
 
         [TearDown]
         public void TearDown()
         {
-            Favorite.RemoveAllForSession(0);
+            Favorite.RemoveAllForSession(SessionManager.DefaultSessionId);
         }
 
         [Test]

@@ -1,3 +1,4 @@
+using GroundSchool.Core;
 using GroundSchool.Core.DataModels.UserDatabase;
 using NUnit.Framework;
 
@@ -9,13 +10,13 @@ namespace GroundSchool.Test.DataModels.UserDatabase
         [SetUp]
         public void SetUp()
         {
-            Mark.RemoveAllForSession(0);
+            Mark.RemoveAllForSession(SessionManager.DefaultSessionId);
         }
 
         [TearDown]
         public void TearDown()
         {
-            Mark.RemoveAllForSession(0);
+            Mark.RemoveAllForSession(SessionManager.DefaultSessionId);
         }
 
         [Test]

@@ -53,7 +53,7 @@ namespace GroundSchool.Test.DataModels.UserDatabase
         [Test]
         public void Stack_ForQuestionId_ReturnsDefaultStackIfNotExists()
         {
-            Assert.That(Stack.ForQuestionId(new System.Random().Next(100000, int.MaxValue)).StackNumber, Is.EqualTo(3));
+            Assert.That(Stack.ForQuestionId(new System.Random().Next(100000, int.MaxValue)).StackNumber, Is.EqualTo(Stack.DefaultStackNumber));
         }
     }
 }
