@@ -139,7 +139,7 @@ namespace GroundSchool.Core.Services
         private async Task<Result<string>> SendAsync(CloudAction action, HttpContent content,
             Func<HttpResponseMessage, Result<string>> handler)
         {
-            var preconditions = CheckPreconditions();
+            var preconditions = await CheckHomeHostAsync(reachability).ConfigureAwait(false);
             if (preconditions.IsFailure)
             {
                 return Result.Fail<string>(preconditions.Error);
